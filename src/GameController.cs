@@ -195,6 +195,12 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
        
     }
 
+    // There is no intro to play here: go straight to the countdown, one step a second.
+    void SkipIntro()
+    {
+        InvokeRepeating("ShowTimeGo", 0, 1);
+    }
+
 	public void ShowTimeGo()
     {
         // Unmutes this source even when music is off. The whistles below still need SOUND set to
@@ -929,6 +935,11 @@ GUI.DrawTexture(new Rect(native_width/2-replay_large.width/2,native_height/2-rep
             GUI.DrawTexture(new Rect(native_width-replay_small.width-20,20, replay_small.width, replay_small.height), replay_small);
 
         }
+
+        // While a replay is offered, its button in the same corner opens the camera picker.
+        if (rep_button && !ModeController.isGamePaused && !ModeController.isGameOver && !showReplyCams)
+            if (GUI.Button(new Rect(native_width-replay_btn.width-20,20, replay_btn.width, replay_btn.height), replay_btn))
+                showReplyCams = true;
         
 
         // timeGoCurrTex must already be set by ShowTimeGo before this draws.
@@ -944,13 +955,13 @@ GUI.DrawTexture(new Rect(native_width/2-replay_large.width/2,native_height/2-rep
             if (Mode == gameMode.Player)
             {
                 GUI.DrawTexture(new Rect(native_width - wind_left.width - 20, native_height / 2 - wind_left.height / 2, wind_left.width, wind_left.height), wind_left);
-                GUI.Label(new Rect(native_width - wind_left.width + 30, native_height / 2 - wind_left.height / 2, wind_left.width - 55, wind_left.height), Mathf.FloorToInt(swingFactor).ToString()+"."+Mathf.FloorToInt((swingFactor % 1) * 100).ToString(), contentCenterStyle);
+                GUI.Label(new Rect(native_width - wind_left.width + 30, native_height / 2 - wind_left.height / 2, wind_left.width - 55, wind_left.height), Mathf.FloorToInt(swingFactor).ToString()+"."+Mathf.FloorToInt((swingFactor % 1) * 100).ToString("00"), contentCenterStyle);
 
             }
             else
             {
                 GUI.DrawTexture(new Rect(20, native_height / 2 - wind_rite.height / 2, wind_rite.width, wind_rite.height), wind_rite);
-                GUI.Label(new Rect(20, native_height / 2 - wind_rite.height / 2, wind_rite.width - 45, wind_rite.height), Mathf.FloorToInt(swingFactor).ToString()+"."+Mathf.FloorToInt((swingFactor % 1) * 100).ToString(), contentCenterStyle);
+                GUI.Label(new Rect(20, native_height / 2 - wind_rite.height / 2, wind_rite.width - 45, wind_rite.height), Mathf.FloorToInt(swingFactor).ToString()+"."+Mathf.FloorToInt((swingFactor % 1) * 100).ToString("00"), contentCenterStyle);
             }
 
         }
@@ -959,13 +970,13 @@ GUI.DrawTexture(new Rect(native_width/2-replay_large.width/2,native_height/2-rep
             if (Mode == gameMode.Player)
             {
                 GUI.DrawTexture(new Rect(20, native_height / 2 - wind_rite.height / 2, wind_rite.width, wind_rite.height), wind_rite);
-                GUI.Label(new Rect(20, native_height / 2 - wind_rite.height / 2, wind_rite.width - 45, wind_rite.height), Mathf.FloorToInt(swingFactor).ToString()+"."+Mathf.FloorToInt((swingFactor % 1) * 100).ToString(), contentCenterStyle);
+                GUI.Label(new Rect(20, native_height / 2 - wind_rite.height / 2, wind_rite.width - 45, wind_rite.height), Mathf.FloorToInt(swingFactor).ToString()+"."+Mathf.FloorToInt((swingFactor % 1) * 100).ToString("00"), contentCenterStyle);
 
             }
             else
             {
                 GUI.DrawTexture(new Rect(native_width - wind_left.width - 20, native_height / 2 - wind_left.height / 2, wind_left.width, wind_left.height), wind_left);
-                GUI.Label(new Rect(native_width - wind_left.width + 30, native_height / 2 - wind_left.height / 2, wind_left.width - 55, wind_left.height), Mathf.FloorToInt(swingFactor).ToString()+"."+Mathf.FloorToInt((swingFactor % 1) * 100).ToString(), contentCenterStyle);
+                GUI.Label(new Rect(native_width - wind_left.width + 30, native_height / 2 - wind_left.height / 2, wind_left.width - 55, wind_left.height), Mathf.FloorToInt(swingFactor).ToString()+"."+Mathf.FloorToInt((swingFactor % 1) * 100).ToString("00"), contentCenterStyle);
             }
         }
 
