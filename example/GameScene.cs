@@ -151,7 +151,7 @@ public class GameScene
         Engine.Frame();
     }
 
-    public string Show()
+    string Show()
     {
         string ball = controller.soccerBall == null ? "none yet" : controller.soccerBall.position + " velocity " + controller.soccerBall.GetComponent<Rigidbody>().velocity;
         return "screen: " + string.Join("; ", GUI.drawn) + (modeController.GameOverPanel.activeSelf ? "; GameOverPanel" : "")
