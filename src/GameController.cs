@@ -64,6 +64,7 @@ public partial class GameController : MonoBehaviour
     public static float rep_swingFactor;
     public static Vector2 rep;
     public static Vector3 ball_loc;
+    public static Quaternion ball_rot;
     public Texture[] timeGoTex;
     public Texture timeGoCurrTex;
     public Texture wind_left;
@@ -290,7 +291,7 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
 
         // A time of 0 makes these iTween calls take effect at once instead of animating.
         iTween.MoveTo(gameObject, new Hashtable() { { "x", spawnPoint.position.x }, { "z", spawnPoint.position.z - 7.5f }, { "time", 0f } });
-        iTween.RotateTo(gameObject, new Hashtable() { { "y", spawnPoint.rotation.y }, { "time", 0f } });
+        iTween.RotateTo(gameObject, new Hashtable() { { "y", spawnPoint.rotation.eulerAngles.y }, { "time", 0f } });
 
 
         if (Constants.CURRENT_MODE=="TimeAttackMode")
@@ -625,10 +626,11 @@ if (boolcammove)
                       }
 
 
-                    // The raw swipe, ball start and wind are stored before clamping. replay
+                    // The raw swipe, ball start, its turn and wind are stored before clamping. replay
                     // repeats the same clamping, so both build the same cameraRelativeFwd.
                     rep=force;
                     ball_loc = tempBall.transform.position;
+                    ball_rot = tempBall.transform.rotation;
                     rep_swingFactor = swingFactor;
                     rep_swingType = swingType;
 
@@ -653,7 +655,7 @@ if (boolcammove)
 
                     Debug.Log ("Before   : "+(force.x/10)+" :: "+forceY+" :: "+(9+ball_loc.z/6));
 
-                    Vector3 cameraRelativeFwd = ball.transform.TransformDirection((force.x / 10), Mathf.Clamp(forceY, 3, 6), 9 + ball_loc.z / 6);
+                    Vector3 cameraRelativeFwd = tempBall.transform.TransformDirection((force.x / 10), Mathf.Clamp(forceY, 3, 6), 9 + ball_loc.z / 6);
                     cameraRelativeFwdForGUI= cameraRelativeFwd;
                     ((PlayerAnimation)player.GetComponent(typeof(PlayerAnimation))).kickAnimation();
                     // The kick animation plays during this wait, and tempBall must still be the
@@ -731,6 +733,7 @@ if (boolcammove)
         Vector2 force = rep;
         
             tempBall.transform.position=ball_loc;
+            tempBall.transform.rotation=ball_rot;
             swingFactor =rep_swingFactor;
             swingType =rep_swingType;
             
@@ -781,10 +784,14 @@ if (boolcammove)
 
                     Debug.Log ("After   : "+(force.x/10)+" :: "+forceY+" :: "+(9+ball_loc.z/6));
                     
-            Vector3 cameraRelativeFwd = ball.transform.TransformDirection((force.x / 10), Mathf.Clamp(forceY, 3, 6), 9+ball_loc.z/6);
+            Vector3 cameraRelativeFwd = tempBall.transform.TransformDirection((force.x / 10), Mathf.Clamp(forceY, 3, 6), 9+ball_loc.z/6);
                     
-            // Replay applies cameraRelativeFwd times 400, whichever control the live shot used.
-            tempBall.GetComponent<Rigidbody>().AddForce(cameraRelativeFwd * 400);
+            // Replay pushes as the live shot did: along dirArrow with forceAdd under newControl,
+            // else cameraRelativeFwd times 400.
+            if (newControl)
+                tempBall.GetComponent<Rigidbody>().AddForce((dirArrow.transform.forward+new Vector3(0,0.1f,0)) * forceAdd);
+            else
+                tempBall.GetComponent<Rigidbody>().AddForce(cameraRelativeFwd * 400);
 
             if (swingEffect)
                     {

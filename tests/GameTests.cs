@@ -103,6 +103,8 @@ public class GameTests
     public void HitScoresOnceAndBringsANewBall(string mode, string name, int points)
     {
         GameScene scene = Playing(mode);
+        foreach (Transform p in scene.controller.spawnPoints)
+            p.eulerAngles = new Vector3(0, 30, 0);
         scene.Do("swipe 640 100 640 400 0.2");
         scene.Do("wait 1.1");
         Transform kicked = scene.controller.soccerBall;
@@ -115,6 +117,7 @@ public class GameTests
         Vector3 camera = scene.controller.transform.position;
         Assert.Equal(ball.position.x, camera.x);
         Assert.Equal(ball.position.z - 7.5f, camera.z, 3);
+        Assert.Equal(30, scene.controller.transform.eulerAngles.y, 3);
     }
 
     [Fact]
@@ -175,7 +178,9 @@ public class GameTests
         GameScene scene = Playing("TargetMode");
         scene.Do("swipe 640 100 640 400 0.2");
         Vector3 kickPoint = scene.controller.soccerBall.position;
-        scene.Do("wait 2.5");
+        scene.Do("wait 1");
+        Vector3 pushed = Velocity(scene);
+        scene.Do("wait 1.5");
         Vector3 shot = Velocity(scene);
         Assert.Contains("Button replay_btn", scene.Do("hit target"));
         scene.Do("click 1212 732");
@@ -185,7 +190,7 @@ public class GameTests
         Assert.Contains("replay_small", picked);
         Assert.Equal(kickPoint, scene.controller.soccerBall.position);
         scene.Do("wait 2");
-        Assert.Equal(0.02f * 400 * 6, Velocity(scene).y, 2);
+        Assert.Equal(pushed, Velocity(scene));
         scene.Do("wait 1.5");
         Assert.Equal(shot.x, Velocity(scene).x, 3);
         scene.Do("hit small_target");
