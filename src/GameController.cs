@@ -359,7 +359,6 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
     }
     public void Update()
     {
-        bool oioi = true;
         
         // Keeps the arrow 2 units behind the ball on z.
         if (soccerBall != null)
@@ -371,17 +370,17 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
         // Gives one award per frame, tested in this order: oioi 10, large 100, med 500, small
         // 1000. The else chain sits under the !isreplay test, so nothing is added during a replay,
         // though the ball is still replaced.
-        if (HowBouncy.oioi == oioi || HowBouncy.istarget == oioi || HowBouncy.isclok == oioi)
+        if (HowBouncy.oioi || HowBouncy.istarget || HowBouncy.isclok)
         {
             
             if (!isreplay)
-            if (HowBouncy.oioi == oioi)
+            if (HowBouncy.oioi)
                 score += 10;
-            else if (HowBouncy.large == oioi)
+            else if (HowBouncy.large)
                 score += 100;
-            else if (HowBouncy.med == oioi)
+            else if (HowBouncy.med)
                 score += 500;
-            else if (HowBouncy.small == oioi)
+            else if (HowBouncy.small)
                 score += 1000;
             
             // The old ball is destroyed before the respawn sets tempBall to the new one.
@@ -392,7 +391,7 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
         }
 
          // A miss counts only when oioi is not also set in the same frame.
-         if (!HowBouncy.oioi && HowBouncy.miss == oioi)
+         if (!HowBouncy.oioi && HowBouncy.miss)
         {
             Destroy(tempBall);
             InstantiateBallRandomly();
@@ -855,7 +854,6 @@ if (boolcammove)
 
     public void OnGUI()
     {
-bool oioi=true;
 // The layout is written for 1280×800 and scaled by the GUI matrix. On 1920×1080, rx = 1.5 and ry =
 // 1.35, so shapes stretch unevenly at other aspect ratios.
 float rx = Screen.width / native_width;
@@ -936,7 +934,7 @@ GUI.DrawTexture(new Rect(native_width/2-replay_large.width/2,native_height/2-rep
         }
 
         // The small replay badge stays up while the replay runs.
-        if (repcount != 0 && isreplay == oioi && !showReplyCams)
+        if (repcount != 0 && isreplay && !showReplyCams)
         {
 
             GUI.DrawTexture(new Rect(native_width-replay_small.width-20,20, replay_small.width, replay_small.height), replay_small);
@@ -956,7 +954,7 @@ GUI.DrawTexture(new Rect(native_width/2-replay_large.width/2,native_height/2-rep
      // In player mode, swingType 0 draws wind_left on the right and 1 draws wind_rite on the left.
      // Keeper mode swaps the sides. The label shows the whole part and two decimals, each
      // truncated.
-     if (!ModeController.isGameOver && !ModeController.isGamePaused && ModeController.playgame==oioi && !isreplay && !showReplyCams)
+     if (!ModeController.isGameOver && !ModeController.isGamePaused && ModeController.playgame && !isreplay && !showReplyCams)
         if (swingType == 0)
         {
             if (Mode == gameMode.Player)
