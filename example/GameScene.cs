@@ -18,7 +18,7 @@ public class GameScene
         Engine.Reset();
         // A new process starts with the game's statics clear; so does each scene built here.
         GameController.showReplyCams = GameController.isreplay = false;
-        HowBouncy.oioi = HowBouncy.istarget = HowBouncy.isclok = HowBouncy.miss = false;
+        HowBouncy.isplus_ten = HowBouncy.istarget = HowBouncy.isclok = HowBouncy.miss = false;
         this.device = device;
         Application.isEditor = !device;
         Screen.width = 1280;

@@ -367,14 +367,14 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
         if (Mode == gameMode.Player)
             if (!GetComponent<Camera>().enabled)
                 GetComponent<Camera>().enabled = true;
-        // Gives one award per frame, tested in this order: oioi 10, large 100, med 500, small
+        // Gives one award per frame, tested in this order: isplus_ten 10, large 100, med 500, small
         // 1000. The else chain sits under the !isreplay test, so nothing is added during a replay,
         // though the ball is still replaced.
-        if (HowBouncy.oioi || HowBouncy.istarget || HowBouncy.isclok)
+        if (HowBouncy.isplus_ten || HowBouncy.istarget || HowBouncy.isclok)
         {
             
             if (!isreplay)
-            if (HowBouncy.oioi)
+            if (HowBouncy.isplus_ten)
                 score += 10;
             else if (HowBouncy.large)
                 score += 100;
@@ -390,8 +390,8 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
             rep_button = true;
         }
 
-         // A miss counts only when oioi is not also set in the same frame.
-         if (!HowBouncy.oioi && HowBouncy.miss)
+         // A miss counts only when isplus_ten is not also set in the same frame.
+         if (!HowBouncy.isplus_ten && HowBouncy.miss)
         {
             Destroy(tempBall);
             InstantiateBallRandomly();

@@ -1,18 +1,18 @@
 using UnityEngine;
 
 // On the ball: its contacts raise the flags that GameController.Update reads. The +10 marker
-// sets oioi, the big, medium and small targets set istarget with large, med or small, and the
+// sets isplus_ten, the big, medium and small targets set istarget with large, med or small, and the
 // clock sets isclok; any other contact of a ball in flight is a miss.
 public class HowBouncy : MonoBehaviour
 {
-    public static bool oioi, istarget, isclok, large, med, small, miss;
+    public static bool isplus_ten, istarget, isclok, large, med, small, miss;
     public static int mis_count;
 
     void Start()
     {
         // A new ball clears the last ball's result before GameController's next Update, so a hit
         // scores once.
-        oioi = istarget = isclok = large = med = small = miss = false;
+        isplus_ten = istarget = isclok = large = med = small = miss = false;
         mis_count = 0;
     }
 
@@ -21,7 +21,7 @@ public class HowBouncy : MonoBehaviour
         switch (collision.gameObject.name)
         {
             case "plus_ten":
-                oioi = true;
+                isplus_ten = true;
                 break;
             case "target":
                 istarget = large = true;
