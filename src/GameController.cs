@@ -468,24 +468,24 @@ if (boolcammove)
 	if(this.gameObject.transform.position.x<=20 && this.gameObject.transform.position.x>=0)
 	{
 		float x =  Mathf.Lerp(this.gameObject.transform.position.x , tempBall.transform.position.x, Time.deltaTime * 2  );
-		this.gameObject.transform.position = this.gameObject.transform.position = new Vector3(x, gameObject.transform.position.y,gameObject.transform.position.z);
+		this.gameObject.transform.position = new Vector3(x, gameObject.transform.position.y,gameObject.transform.position.z);
 	}
 	else if(this.gameObject.transform.position.x>=-20 && this.gameObject.transform.position.x<0)
 	{
 		float x =  Mathf.Lerp(this.gameObject.transform.position.x , tempBall.transform.position.x, Time.deltaTime * 2  );
-		this.gameObject.transform.position = this.gameObject.transform.position = new Vector3(x, gameObject.transform.position.y,gameObject.transform.position.z);
+		this.gameObject.transform.position = new Vector3(x, gameObject.transform.position.y,gameObject.transform.position.z);
 	}
 	else
 	{
 		if(this.gameObject.transform.position.x<=0)
 		{
 		float x =  Mathf.Lerp(this.gameObject.transform.position.x , -25, Time.deltaTime * 2  );
-		this.gameObject.transform.position = this.gameObject.transform.position = new Vector3(x, gameObject.transform.position.y,gameObject.transform.position.z);
+		this.gameObject.transform.position = new Vector3(x, gameObject.transform.position.y,gameObject.transform.position.z);
 		}
 		else if(this.gameObject.transform.position.x>=0)
 		{
 		float x =  Mathf.Lerp(this.gameObject.transform.position.x , 25, Time.deltaTime * 2  );
-		this.gameObject.transform.position = this.gameObject.transform.position = new Vector3(x, gameObject.transform.position.y,gameObject.transform.position.z);
+		this.gameObject.transform.position = new Vector3(x, gameObject.transform.position.y,gameObject.transform.position.z);
 		}
 	}
 
@@ -493,12 +493,12 @@ if (boolcammove)
 	if(gameObject.transform.position.z<40)
 	{
 		float z =  Mathf.Lerp(this.gameObject.transform.position.z , tempBall.transform.position.z, Time.deltaTime * 0.5f  );
-		this.gameObject.transform.position = this.gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y,z);
+		this.gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y,z);
 	}
 	else
 	{
 		float z1 =  Mathf.Lerp(this.gameObject.transform.position.z , 45, Time.deltaTime * 0.5f  );
-		this.gameObject.transform.position = this.gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y,z1);
+		this.gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y,z1);
 		if(gameObject.transform.position.z>=45)
 		boolcammove=false;
 	}
