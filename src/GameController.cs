@@ -140,7 +140,7 @@ public partial class GameController : MonoBehaviour
         
         dirArrow.transform.position = tempBall.transform.position;
         Invoke("canSwipeTrue", 7);
-        ((PlayerAnimation)player.GetComponent(typeof(PlayerAnimation))).FootBall = tempBall;
+        player.GetComponent<PlayerAnimation>().FootBall = tempBall;
         // Integer Range excludes its maximum, so swingType is 0 (wind pushes left) or 1 (right).
         // The float range for swingFactor includes both ends.
         swingType = UnityEngine.Random.Range(0, 2);
@@ -272,13 +272,13 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
         // Picks an index from 0 to 6, so spawnPoints must hold at least seven entries.
         int randomNo = UnityEngine.Random.Range(0, 7);
         Transform spawnPoint = spawnPoints[randomNo];
-        tempBall= ((GameObject)Instantiate(ball, spawnPoint.position, spawnPoint.rotation));
+        tempBall= Instantiate(ball, spawnPoint.position, spawnPoint.rotation);
         soccerBall = tempBall.transform;
         dirArrow.transform.position = tempBall.transform.position;
         canSwipe = true;
         smoothFollow.distance = 4.75f;
         smoothFollow.height = 0.67f;
-        ((PlayerAnimation)player.GetComponent(typeof(PlayerAnimation))).FootBall = tempBall;
+        player.GetComponent<PlayerAnimation>().FootBall = tempBall;
         // The player stands 1 unit to the left of the ball and 4 units behind it.
         player.transform.position = new Vector3(spawnPoint.position.x - 1, spawnPoint.position.y, spawnPoint.position.z - 4);
         swingType = UnityEngine.Random.Range(0, 2);
@@ -533,7 +533,7 @@ if (boolcammove)
 
         if (ModeController.isGamePaused)
             return;
-        if (((ModeController)modeController.GetComponent(typeof(ModeController))).GameOverPanel.activeSelf)
+        if (modeController.GetComponent<ModeController>().GameOverPanel.activeSelf)
             return;
 
         endTime = Time.time;
@@ -656,7 +656,7 @@ if (boolcammove)
 
                     Vector3 cameraRelativeFwd = tempBall.transform.TransformDirection((force.x / 10), Mathf.Clamp(forceY, 3, 6), 9 + ball_loc.z / 6);
                     cameraRelativeFwdForGUI= cameraRelativeFwd;
-                    ((PlayerAnimation)player.GetComponent(typeof(PlayerAnimation))).kickAnimation();
+                    player.GetComponent<PlayerAnimation>().kickAnimation();
                     // The kick animation plays during this wait, and tempBall must still be the
                     // kicked ball when it ends.
                     yield return new WaitForSeconds(1);
@@ -690,7 +690,7 @@ if (boolcammove)
 
                     }
 
-                    ((RotateAround)tempBall.GetComponent (typeof(RotateAround))).enabled=true;
+                    tempBall.GetComponent<RotateAround>().enabled=true;
                     // Starts the camera follow in Update.
                     boolcammove = true;
                     
@@ -812,7 +812,7 @@ if (boolcammove)
 
                     }
 
-            ((RotateAround)tempBall.GetComponent (typeof(RotateAround))).enabled=true;
+            tempBall.GetComponent<RotateAround>().enabled=true;
 
             // Three more moves follow the ball, starting 0.2 s apart and ending 18, 16 then 14
             // units to the side (height 10, 8.5, 7 overhead). Each reads the ball's position when

@@ -1,7 +1,6 @@
 // Stands in for UnityEngine's object model: objects, game objects, components, behaviours,
 // transforms, the camera and the rigidbody. A scene is a plain list, with no hierarchy and no
 // physics; the host sends the ball's contacts itself.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,11 +17,12 @@ namespace UnityEngine
             return (T)(Object)((GameObject)(Object)original).Copy();
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject copy = Instantiate((GameObject)original);
-            copy.transform.position = position;
-            copy.transform.rotation = rotation;
+            T copy = Instantiate(original);
+            Transform transform = ((GameObject)(Object)copy).transform;
+            transform.position = position;
+            transform.rotation = rotation;
             return copy;
         }
 
@@ -66,12 +66,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component
         {
-            return (T)GetComponent(typeof(T));
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return components.Find(type.IsInstanceOfType);
+            return (T)components.Find(component => component is T);
         }
 
         // Calls the method on every behaviour of the object that has it, with the value if it

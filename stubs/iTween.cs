@@ -32,7 +32,7 @@ public class iTween : MonoBehaviour
 
     static void Begin(GameObject target, bool turns, Vector3 to, float time)
     {
-        iTween last = (iTween)target.GetComponent(typeof(iTween));
+        iTween last = target.GetComponent<iTween>();
         if (last != null && last.turns == turns)
             Destroy(last);
         iTween tween = target.AddComponent<iTween>();
