@@ -436,7 +436,7 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
                 // In the first 15 seconds, while SHOULD_SKIP is still false, the first touch only
                 // sets SHOULD_SKIP and records no start. Otherwise a start is recorded once the
                 // countdown has finished.
-                if(!(Time.timeSinceLevelLoad>=15)&& !Constants.SHOULD_SKIP)
+                if(Time.timeSinceLevelLoad<15 && !Constants.SHOULD_SKIP)
                 Constants.SHOULD_SKIP=true;
                 else 
                 if (timeToGo)
@@ -510,7 +510,7 @@ if (boolcammove)
     {
 
         // Same start rule as the touch path in Update.
-        if(!(Time.timeSinceLevelLoad>=15)&& !Constants.SHOULD_SKIP)
+        if(Time.timeSinceLevelLoad<15 && !Constants.SHOULD_SKIP)
                 Constants.SHOULD_SKIP=true;
                 else 
                 if (timeToGo)
@@ -568,7 +568,7 @@ if (boolcammove)
         // Yaw = camera yaw + 90 + atan2(-y, x) in degrees. A straight-up swipe (0, 1) gives -90,
         // so the indicator faces along the camera. A swipe right (1, 0) gives camera yaw + 90.
         directrionIndication.transform.eulerAngles = new Vector3(0,
-            Camera.main.transform.eulerAngles.y + 90 + Mathf.Atan2(-swipeVector.y, swipeVector.x) * 180 / 3.1415927f, 0);
+            Camera.main.transform.eulerAngles.y + 90 + Mathf.Atan2(-swipeVector.y, swipeVector.x) * 180 / Mathf.PI, 0);
 
         // Only player mode kicks from here.
         if (canPlayNow && Mode == gameMode.Player)
