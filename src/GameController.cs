@@ -257,17 +257,11 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
         flik = false;
         isreplay = false;
         repcount = 0;
-        Vector3 rotationVector = Vector3.zero;
-        rotationVector.y = 2.860605f;
         // Snaps the camera to a fixed start height before the iTween calls below place it 7.5
         // units behind the new ball.
-        gameObject.transform.position = rotationVector; //camera Position
+        gameObject.transform.position = new Vector3(0, 2.860605f, 0); //camera Position
 
-        Vector3 rotationVector1;
-        rotationVector1.x = 0;
-        rotationVector1.y = 0;
-        rotationVector1.z = 0;
-        gameObject.transform.rotation = Quaternion.Euler(rotationVector1);//camera Transform
+        gameObject.transform.rotation = Quaternion.identity;//camera Transform
 
         // Picks an index from 0 to 6, so spawnPoints must hold at least seven entries.
         int randomNo = UnityEngine.Random.Range(0, 7);
@@ -740,30 +734,18 @@ if (boolcammove)
             // up and 10 behind (pitch 30). camview 3 looks from 20 units to the right (yaw 280).
             if(camview==1)
         {
-            Vector3 cam_left;
-            cam_left.x = 1.22f;
-            cam_left.y = 80;
-            cam_left.z = 0;
-            gameObject.transform.rotation = Quaternion.Euler(cam_left);
+            gameObject.transform.rotation = Quaternion.Euler(1.22f, 80, 0);
             iTween.MoveTo(this.gameObject, new Vector3(tempBall.transform.position.x-20, 2.86f, tempBall.transform.position.z), 2f);
         }
         else if(camview==2)
         {
-            Vector3 cam_angle;
-            cam_angle.x = 30;
-            cam_angle.y = 0;
-            cam_angle.z = 0;
-            gameObject.transform.rotation = Quaternion.Euler(cam_angle);
+            gameObject.transform.rotation = Quaternion.Euler(30, 0, 0);
             iTween.MoveTo(this.gameObject, new Vector3(tempBall.transform.position.x, 10, tempBall.transform.position.z-10), 2f);
 
         }
         else if(camview==3)
         {
-            Vector3 cam_rite;
-            cam_rite.x = 1.22f;
-            cam_rite.y = 280;
-            cam_rite.z = 0;
-            gameObject.transform.rotation = Quaternion.Euler(cam_rite);
+            gameObject.transform.rotation = Quaternion.Euler(1.22f, 280, 0);
             iTween.MoveTo(this.gameObject, new Vector3(tempBall.transform.position.x+20, 2.86f, tempBall.transform.position.z), 2f);
         }
 

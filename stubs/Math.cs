@@ -78,6 +78,8 @@ namespace UnityEngine
             return new Quaternion { q = N.Quaternion.CreateFromYawPitchRoll(euler.y * Mathf.Deg2Rad, euler.x * Mathf.Deg2Rad, euler.z * Mathf.Deg2Rad) };
         }
 
+        public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
+
         // The angles that Euler turns back into this rotation, each from 0 to 360.
         public Vector3 eulerAngles
         {
