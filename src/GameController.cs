@@ -183,11 +183,7 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
 			}   }
   else if(Constants.CURRENT_MODE.Equals("RandomMode"))
 			{ 
-				Vector3 posi;
-				posi.x=UnityEngine.Random.Range(-4.35f,5);
-				posi.y=UnityEngine.Random.Range(1.4f,2.8f);
-				posi.z=54.5f;
-				plus_ten.transform.position=posi;
+				plus_ten.transform.position=new Vector3(UnityEngine.Random.Range(-4.35f,5),UnityEngine.Random.Range(1.4f,2.8f),54.5f);
 			}
 
 		// Time To GO;
@@ -344,11 +340,7 @@ if (Constants.CURRENT_MODE.Equals("TimeAttackMode"))
             med_target.SetActive(false);
             clok.SetActive(false);
             plus_ten.SetActive(true);
-            Vector3 pos;
-            pos.x = UnityEngine.Random.Range(-4.35f, 5);
-            pos.y = UnityEngine.Random.Range(1.4f, 2.8f);
-            pos.z = 54.5f;
-            plus_ten.transform.position = pos;
+            plus_ten.transform.position = new Vector3(UnityEngine.Random.Range(-4.35f, 5), UnityEngine.Random.Range(1.4f, 2.8f), 54.5f);
         }
     }
     public void Update()
