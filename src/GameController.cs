@@ -635,8 +635,7 @@ if (boolcammove)
                     force.x = Mathf.Clamp(force.x, -100, 100);
                     force.y = Mathf.Clamp(force.y, 0, 800);
 
-					float forceY;
-					forceY =force.y/40;
+					float forceY = force.y/40;
 
                     Debug.Log ("Before   : "+(force.x/10)+" :: "+forceY+" :: "+(9+ball_loc.z/6));
 
@@ -752,8 +751,7 @@ if (boolcammove)
             force.x = Mathf.Clamp(force.x, -100, 100);
                     force.y = Mathf.Clamp(force.y, 0, 800);
 
-					float forceY;
-					forceY =force.y/40;
+					float forceY = force.y/40;
 
                     Debug.Log ("After   : "+(force.x/10)+" :: "+forceY+" :: "+(9+ball_loc.z/6));
                     
