@@ -523,7 +523,7 @@ if (boolcammove)
             return;
 
         endTime = Time.time;
-        float swipeType;
+        float swipeSpeed;
         float swipeTime = endTime - startTime;
 
         // Swipes that take longer than swipeCancelTime (3 s by default) are dropped.
@@ -534,14 +534,13 @@ if (boolcammove)
         // Length in pixels between press and release. endPos is read from Input.mousePosition on
         // both the mouse and touch paths.
         swipeLength = Vector3.Magnitude(startPos - endPos);
-        swipeType = swipeLength / swipeTime;
+        swipeSpeed = swipeLength / swipeTime;
 
         uiText.text = (force.y + " " +swipeLength + "...." + RayCastTest.canSwipCSharp);
-        swipeType = swipeLength / swipeTime;
 
         // This is speed squared over 3. A 300 px swipe in 0.2 s is 1500 px/s, giving 750,000,
         // which FixedUpdate then clamps to 12000.
-        forceAdd = swipeType * swipeType / 3;
+        forceAdd = swipeSpeed * swipeSpeed / 3;
         swipeAngle = Vector3.Angle(endPos - startPos, Vector3.up);
         swipeVector = (endPos - startPos);
         // In keeper mode the left/right label is mirrored, matching the wind arrow drawn on the
