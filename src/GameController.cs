@@ -553,7 +553,7 @@ if (boolcammove)
         // Yaw = camera yaw + 90 + atan2(-y, x) in degrees. A straight-up swipe (0, 1) gives -90,
         // so the indicator faces along the camera. A swipe right (1, 0) gives camera yaw + 90.
         directrionIndication.transform.eulerAngles = new Vector3(0,
-            Camera.main.transform.eulerAngles.y + 90 + Mathf.Atan2(-swipeVector.y, swipeVector.x) * 180 / Mathf.PI, 0);
+            Camera.main.transform.eulerAngles.y + 90 + Mathf.Atan2(-swipeVector.y, swipeVector.x) * Mathf.Rad2Deg, 0);
 
         // Only player mode kicks from here.
         if (canPlayNow && Mode == gameMode.Player)
